@@ -158,6 +158,29 @@ namespace Lanvitor
             get { return (Style)GetValue(ButtonStyleProperty); }
             set { SetValue(ButtonStyleProperty, value); }
         }
+
+        private static void OnViewlessOffsetPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            VerticalMenu verticalMenu = d as VerticalMenu;
+            if (verticalMenu != null)
+            {
+                //模板已应用时，菜单移到新的视图外坐标
+                if (verticalMenu._floatMenuTranslate != null)
+                {
+                    verticalMenu._floatMenuTranslate.X = (double)e.NewValue;
+                }
+                verticalMenu.SetStoryboardValue();
+            }
+        }
+
+        private static void OnViewportOffsetPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            VerticalMenu verticalMenu = d as VerticalMenu;
+            if (verticalMenu != null)
+            {
+                verticalMenu.SetStoryboardValue();
+            }
+        }
         #endregion
         #region 动画效果
         private void ChangeVisualState(bool stateBool)
@@ -167,6 +190,19 @@ namespace Lanvitor
         private TranslateTransform _floatMenuTranslate;
         private Storyboard _storyboardHide;
         private Storyboard _storyboardShow;
+
+        //设置动画数据：弹出动画停在视图内坐标，隐藏动画停在视图外坐标
+        private void SetStoryboardValue()
+        {
+            if (_storyboardShow != null)
+            {
+                ((DoubleAnimation)_storyboardShow.Children[0]).To = ViewportOffset;
+            }
+            if (_storyboardHide != null)
+            {
+                ((DoubleAnimation)_storyboardHide.Children[0]).To = ViewlessOffset;
+            }
+        }
         private void RootMouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             ChangeVisualState(true);
