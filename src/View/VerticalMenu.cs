@@ -53,7 +53,12 @@ namespace Lanvitor
             VerticalMenu verticalMenu = d as VerticalMenu;
             if (verticalMenu != null)
             {
-                verticalMenu._menuList = e.NewValue.ToString().Split(new char[] { ';', '|' });
+                verticalMenu._menuList = e.NewValue == null ? new string[0] : e.NewValue.ToString().Split(new char[] { ';', '|' });
+                //模板已应用时，重新生成菜单项
+                if (verticalMenu.Root != null)
+                {
+                    verticalMenu.AnalyzeMenu();
+                }
             }
         }
         #endregion
