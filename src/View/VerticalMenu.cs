@@ -134,7 +134,7 @@ namespace Lanvitor
         }
         #endregion
 
-        #region Dependency Properties 依赖属性五、依赖属性的使用
+        #region Dependency Properties 依赖属性
         //依赖属性ViewlessOffsetProperty为菜单指定4条属性：
         //1）名称为ViewlessOffset；
         //2）值的类型为Double；
