@@ -93,8 +93,8 @@ namespace Lanvitor
             //添加弹出菜单使用的动画效果
             if (Root != null)
             {
-                IList stateGroups, list = null;
-                stateGroups = VisualStateManager.GetVisualStateGroups(Root);
+                IList list = null;
+                IList stateGroups = VisualStateManager.GetVisualStateGroups(Root);
                 foreach (VisualStateGroup group in stateGroups)
                 {
                     if (group.Name == "CommonStates")
@@ -108,11 +108,11 @@ namespace Lanvitor
                     foreach (VisualState state in list)
                     {
                         string stateName = state.Name;
-                        if (stateName != null && stateName == "ShowFloatMenu")
+                        if (stateName == "ShowFloatMenu")
                         {
                             _storyboardShow = state.Storyboard;
                         }
-                        else if (stateName != null && stateName == "HideFloatMenu")
+                        else if (stateName == "HideFloatMenu")
                         {
                             _storyboardHide = state.Storyboard;
                         }
