@@ -188,9 +188,9 @@ namespace Lanvitor
         }
         #endregion
         #region 动画效果
-        private void ChangeVisualState(bool stateBool)
+        private void ChangeVisualState(bool show)
         {
-            VisualStateManager.GoToState(this, stateBool ? "ShowFloatMenu" : "HideFloatMenu", true);
+            VisualStateManager.GoToState(this, show ? "ShowFloatMenu" : "HideFloatMenu", true);
         }
         private TranslateTransform _floatMenuTranslate;
         private Storyboard _storyboardHide;
